@@ -1,0 +1,170 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.InteropServices;
+
+namespace DorbeFen
+{
+	/// <summary>
+	/// chromeブラウザの操作を行う
+	/// </summary>
+	[ComVisibleAttribute(true), InterfaceTypeAttribute(ComInterfaceType.InterfaceIsDual)]
+	public interface IEvbefenRoboChromeDriver
+	{
+		/// <summary>
+		/// Chrome, Edge and Edge IE mode expose the same members in the same order, and the caller
+		/// binds to them over a dual COM interface, so adding, removing or reordering a member
+		/// changes the vtable every caller was built against.
+		/// </summary>
+		[DescriptionAttribute("xpath取得方法をid使用に設定します")]
+		void SetUseID();
+
+		[DescriptionAttribute("xpath取得方法をid不使用設定します")]
+		void SetStruct();
+
+		[DescriptionAttribute("ブラウザの設定を行います")]
+		bool SetWebBrowser();
+
+		[DescriptionAttribute("指定したURLへ画面遷移")]
+		bool Navigate(System.String url);
+
+		/// <summary>
+		/// searchType is passed as text holding a digit from 1 to 5; found element data is written
+		/// through p_searchData, which should point to a WebElement laid out as in
+		/// EvbefenRoboAutImpl.cs.
+		/// </summary>
+		[DescriptionAttribute("エレメント取得 searchType 1:Id 2:Name 3:Css 4:TagName 5:XPath")]
+		bool FindElement(System.String searchType, System.String searchKey, IntPtr p_searchData);
+
+		[DescriptionAttribute("エレメントのメニューを表示")]
+		bool ElementMenu(System.String xPath);
+
+		/// <summary>
+		/// x and y are page coordinates; the found element's data goes through p_searchData as a
+		/// WebElement.
+		/// </summary>
+		[DescriptionAttribute("座標からエレメント取得")]
+		bool FindElementFromPoint(System.Int32 x, System.Int32 y, IntPtr p_searchData);
+
+		/// <summary>
+		/// All option values come back as one string rather than a COM array.
+		/// </summary>
+		[DescriptionAttribute("リストの値一覧取得")]
+		System.String GetSelectCollection(System.String XPath);
+
+		/// <summary>
+		/// p_pointData should point to a Point structure, which receives the x and y scroll
+		/// offsets.
+		/// </summary>
+		[DescriptionAttribute("スクロール位置を取得")]
+		bool GetScrollPosition(IntPtr p_pointData);
+
+		[DescriptionAttribute("新規タブをオープンし、指定されたURLへ遷移します")]
+		bool TabOpen(System.String URL);
+
+		[DescriptionAttribute("現在のタブをとじます")]
+		bool TabClose();
+
+		/// <summary>
+		/// The name is spelled SwithTab, and COM callers bind to that exact spelling, so renaming
+		/// it breaks late-bound calls.
+		/// </summary>
+		[DescriptionAttribute("指定されたタブに切り替えます")]
+		bool SwithTab(System.String tab);
+
+		[DescriptionAttribute("現在のタブを取得します")]
+		System.String GetCurrentTab();
+
+		[DescriptionAttribute("XPATHで指定されたエレメントにフォーカスを設定します")]
+		bool SetFocus(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントのフォーカス有無を取得します")]
+		bool GetFocus(System.String xPath);
+
+		[DescriptionAttribute("現在開いているウィンドウのURLを返します")]
+		System.String GetURL();
+
+		[DescriptionAttribute("XPATHで指定されたフレームに切り替えます")]
+		bool SwitchFrame(System.String xPath);
+
+		[DescriptionAttribute("フレームを解除します")]
+		void ReleaseFrame();
+
+		[DescriptionAttribute("XPATHで指定されたエレメントをクリックします")]
+		bool Click(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントに値を設定します")]
+		bool EditSetValue(System.String xPath, System.String value);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントの値を取得します")]
+		System.String EditGetValue(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたチェックボックスのON/OFFを設定します")]
+		bool CheckboxSetValue(System.String xPath, bool isChecked);
+
+		[DescriptionAttribute("XPATHで指定されたチェックボックスのON/OFFを取得します")]
+		bool CheckboxGetValue(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたセレクトボックスの値を設定します")]
+		bool ListSetValueByValue(System.String xPath, System.String value);
+
+		[DescriptionAttribute("XPATHで指定されたセレクトボックスの値を設定します")]
+		bool ListSetValueByIndex(System.String xPath, System.Int32 index);
+
+		[DescriptionAttribute("XPATHで指定されたセレクトボックスの選択された値を取得します")]
+		System.String ListGetSelectedValue(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたセレクトボックスの選択されたインデックスを取得します")]
+		System.Int32 ListGetSelectedIndex(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントの横スクロール位置を取得します")]
+		System.Int32 ElementGetScrollLeft(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントの縦スクロール位置を取得します")]
+		System.Int32 ElementGetScrollTop(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントの横スクロール幅を取得します")]
+		System.Int32 ElementGetScrollWidth(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントの縦スクロール幅を取得します")]
+		System.Int32 ElementGetScrollHeight(System.String xPath);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントに対して指定されたx座標まで横スクロールします")]
+		bool ElementSetScrollLeft(System.String xPath, System.Int32 x);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントに対して指定されたy座標まで縦スクロールします")]
+		bool ElementSetScrollTop(System.String xPath, System.Int32 y);
+
+		[DescriptionAttribute("XPATHで指定されたエレメントの画面内での表示有無を取得します")]
+		bool ElementIsDisplay(System.String xPath);
+
+		[DescriptionAttribute("終了")]
+		void Quit();
+
+		/// <summary>
+		/// BrowserTableRect should point to a TBrowserTableRectRecord and BrowserActionList to a
+		/// CellStatus, whose arrays hold 100 entries.
+		/// </summary>
+		[DescriptionAttribute("XPATHで指定されたTABLE要素の解析を行います。")]
+		bool GetTableData(System.String xPath, IntPtr BrowserTableRect, IntPtr BrowserActionList);
+
+		[DescriptionAttribute("XPATHで指定された要素IWebElementを取得します。")]
+		bool XpathToElement(System.String xPath, IntPtr p_searchData);
+
+		/// <summary>
+		/// The script's result is returned as text through result, which should point to a
+		/// ScriptResult.
+		/// </summary>
+		[DescriptionAttribute("Javascriptを実行します。")]
+		bool ExecuteJavascript(string script, IntPtr result);
+
+		/// <summary>
+		/// The name ExsistDelete stays as spelled because COM callers bind to it by name.
+		/// </summary>
+		[DescriptionAttribute("要素の有無を判定します。")]
+		bool ExsistDelete(System.String searchType, System.String searchKey);
+
+		[DescriptionAttribute("起動オプションを指定します。")]
+		void SetPath(System.String s);
+
+	}
+}
