@@ -5,6 +5,18 @@ namespace DorbeFen
 {
 	//COM連携用
 	/// <summary>
+	/// セルの種類
+	/// </summary>
+	[ComVisible(true)]
+	public enum BROWSER_DOM_CELLMODE
+	{
+		BROWSER_CELLMODE_STATIC = 0,
+		BROWSER_CELLMODE_EDIT = 1,
+		BROWSER_CELLMODE_CHECK = 2,
+		BROWSER_CELLMODE_LIST = 3
+	}
+
+	/// <summary>
 	/// テーブルの情報構造体
 	/// </summary>
 	[ComVisible(true)]
