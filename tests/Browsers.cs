@@ -79,6 +79,29 @@ namespace Tests
             return Program.ReadStruct<WebElement>(buffer);
         }
 
+        /// <summary>
+        /// What ExecuteJavascript gives back, or null when it returns false.
+        /// </summary>
+        public static string Script(Func<string, IntPtr, bool> executeJavascript, string script)
+        {
+            IntPtr result = Program.NewBuffer<ScriptResult>();
+            return executeJavascript(script, result) ? Program.ReadStruct<ScriptResult>(result).Value : null;
+        }
+
+        public static int ScrollTop(Func<IntPtr, bool> getScrollPosition)
+        {
+            IntPtr point = Program.NewBuffer<Point>();
+            Assert.True(getScrollPosition(point));
+            return Program.ReadStruct<Point>(point).y;
+        }
+
+        // The span inside the iframe of page.html, as FindElementFromPoint gives it.
+        public static void AssertInnerOfFrame(WebElement element)
+        {
+            Assert.Equal("//*[@id=\"frame\"]$FRAME$//*[@id=\"inner\"]", element.XPath);
+            Assert.Equal(new[] { 300, 140 }, new[] { element.LocationX, element.LocationY });
+        }
+
         public static void AssertSecond(WebElement element)
         {
             Assert.Equal("p", element.TagName);
