@@ -82,16 +82,26 @@ namespace Example
             {
                 case "chrome":
                     IEvbefenRoboChromeDriver chrome = new EvbefenRoboChromeDriver();
-                    setPath = chrome.SetPath; setWebBrowser = chrome.SetWebBrowser; navigate = chrome.Navigate; xpathToElement = chrome.XpathToElement; quit = chrome.Quit;
+                    setPath = chrome.SetPath;
+                    setWebBrowser = chrome.SetWebBrowser;
+                    navigate = chrome.Navigate;
+                    xpathToElement = chrome.XpathToElement;
+                    quit = chrome.Quit;
                     break;
                 case "firefox":
                     // The Firefox interface has no XpathToElement: its FindElement by XPath (5) does that.
                     IEvbefenRoboFirefoxDriver firefox = new EvbefenRoboFirefoxDriver();
-                    setWebBrowser = firefox.SetWebBrowser; navigate = firefox.Navigate; xpathToElement = (xPath, p) => firefox.FindElement("5", xPath, p); quit = firefox.Quit;
+                    setWebBrowser = firefox.SetWebBrowser;
+                    navigate = firefox.Navigate;
+                    xpathToElement = (xPath, p) => firefox.FindElement("5", xPath, p);
+                    quit = firefox.Quit;
                     break;
                 case "iemode":
                     IEvbefenRoboEdgeIEModeDriver ieMode = new EvbefenRoboEdgeIEModeDriver();
-                    setWebBrowser = ieMode.SetWebBrowser; navigate = ieMode.Navigate; xpathToElement = ieMode.XpathToElement; quit = ieMode.Quit;
+                    setWebBrowser = ieMode.SetWebBrowser;
+                    navigate = ieMode.Navigate;
+                    xpathToElement = ieMode.XpathToElement;
+                    quit = ieMode.Quit;
                     break;
                 default:
                     IEvbefenRoboEdgeDriver edge = new EvbefenRoboEdgeDriver();
@@ -103,7 +113,11 @@ namespace Example
                     {
                         edge.UseLegacyEdge();
                     }
-                    setPath = edge.SetPath; setWebBrowser = edge.SetWebBrowser; navigate = edge.Navigate; xpathToElement = edge.XpathToElement; quit = edge.Quit;
+                    setPath = edge.SetPath;
+                    setWebBrowser = edge.SetWebBrowser;
+                    navigate = edge.Navigate;
+                    xpathToElement = edge.XpathToElement;
+                    quit = edge.Quit;
                     break;
             }
             if (setPath != null && args.Length > 3)
