@@ -74,6 +74,14 @@ namespace Tests
         }
 
         [Fact]
+        public void FindElementFromPointFailsOnTheBorderOfAFrame()
+        {
+            // Past the frame's own area no element inside it is hit, and the frame element can't
+            // be read from inside the frame.
+            Host.Element(p => driver.FindElementFromPoint(715, 215, p), false);
+        }
+
+        [Fact]
         public void GetScrollPositionReadsTheScrollOfTheDocument()
         {
             Script("window.scrollTo(0, 500)");

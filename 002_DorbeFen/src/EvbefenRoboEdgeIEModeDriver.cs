@@ -219,7 +219,7 @@ namespace DorbeFen
 
         /// <summary>
         /// Like StructureToPtr, but shifts the location by the total frame offset and prefixes the
-        /// frame path. Failures are swallowed, so the buffer may be left unwritten.
+        /// frame path. Failures are passed on, so the caller does not report an unwritten buffer.
         /// </summary>
         protected override void StructureToPtrWithOffset(IWebElement elem, IntPtr p_searchData, Point FrameOffset, string FrameXpath)
         {
@@ -261,6 +261,7 @@ namespace DorbeFen
             }
             catch (Exception)
             {
+                throw;
             }
         }
         /// <summary>
