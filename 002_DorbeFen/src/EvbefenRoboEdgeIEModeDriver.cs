@@ -334,6 +334,14 @@ namespace DorbeFen
             }
             catch (Exception)
             {
+                try
+                {
+                    // 後処理のためframe無しの状態にする
+                    driver.SwitchTo().DefaultContent();
+                }
+                catch (Exception)
+                {
+                }
                 return false;
             }
 

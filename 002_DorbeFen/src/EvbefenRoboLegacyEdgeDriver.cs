@@ -143,6 +143,14 @@ namespace DorbeFen
             }
             catch (Exception)
             {
+                try
+                {
+                    // 後処理のためframe無しの状態にする
+                    driver.SwitchTo().DefaultContent();
+                }
+                catch (Exception)
+                {
+                }
                 return false;
             }
 

@@ -309,6 +309,14 @@ namespace DorbeFen
             }
             catch(Exception)
             {
+                try
+                {
+                    // 後処理のためframe無しの状態にする
+                    this.driver.SwitchTo().DefaultContent();
+                }
+                catch (Exception)
+                {
+                }
                 return false;
             }
         }
