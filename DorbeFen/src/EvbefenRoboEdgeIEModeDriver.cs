@@ -228,7 +228,7 @@ namespace DorbeFen
                 WebElement robo_WebElement;
                 if (elem != null)
                 {
-                    robo_WebElement.TagName = elem.TagName.ToString();
+                    robo_WebElement.TagName = elem.TagName;
                     robo_WebElement.Text = (string)((IJavaScriptExecutor)driver).ExecuteScript("return arguments[0].innerText", elem);
                     robo_WebElement.Enabled = elem.Enabled;
                     robo_WebElement.Selected = elem.Selected;

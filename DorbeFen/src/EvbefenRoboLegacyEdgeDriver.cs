@@ -123,8 +123,8 @@ namespace DorbeFen
 
                         driver.SwitchTo().Frame(elem);
                         // The frame's scroll is read by its path while inside the frame.
-                        FrameOffset.x = FrameOffset.x - System.Convert.ToInt32(ElementGetScrollLeft(_xpath));
-                        FrameOffset.y = FrameOffset.y - System.Convert.ToInt32(ElementGetScrollTop(_xpath));
+                        FrameOffset.x = FrameOffset.x - ElementGetScrollLeft(_xpath);
+                        FrameOffset.y = FrameOffset.y - ElementGetScrollTop(_xpath);
                         sub_elem = PointToElement(x, y);
                         if (sub_elem == null)
                         {

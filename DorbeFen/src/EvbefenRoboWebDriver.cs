@@ -532,7 +532,7 @@ namespace DorbeFen
         {
             try
             {
-                var element = driver.FindElement(By.XPath(xPath)) as IWebElement;
+                var element = driver.FindElement(By.XPath(xPath));
                 ((IJavaScriptExecutor)this.driver).ExecuteScript("arguments[0].focus();", element);
                 return true;
             }
@@ -550,7 +550,7 @@ namespace DorbeFen
         {
             try
             {
-                var element = driver.FindElement(By.XPath(xPath)) as IWebElement;
+                var element = driver.FindElement(By.XPath(xPath));
                 IWebElement active = driver.SwitchTo().ActiveElement();
                 if (element.Equals(active))
                 {
@@ -1018,7 +1018,7 @@ namespace DorbeFen
                 {
                     // Takes every tr below the table, including rows of nested tables, in document
                     // order.
-                    var trElements = ((IEnumerable<IWebElement>)tableEl.FindElements(By.TagName("tr"))).ToList();
+                    var trElements = tableEl.FindElements(By.TagName("tr")).ToList();
                     if (trElements.Count() > 0)
                     {
                         for (iLoop = 0; iLoop < trElements.Count(); iLoop++)
@@ -1038,7 +1038,7 @@ namespace DorbeFen
                 for (iLoop = 0; iLoop < trList.Count(); iLoop++)
                 {
                     el = trList[iLoop];
-                    allEl = ((IEnumerable<IWebElement>)el.FindElements(By.XPath(".//*"))).ToList();
+                    allEl = el.FindElements(By.XPath(".//*")).ToList();
                     for (int j = 0; j < allEl.Count(); j++)
                     {
                         var elem = allEl[j];
@@ -1065,7 +1065,7 @@ namespace DorbeFen
                 if (iLoop == 0)
                 {
                     el = trList[0];
-                    allEl = ((IEnumerable<IWebElement>)el.FindElements(By.XPath(".//*"))).ToList();
+                    allEl = el.FindElements(By.XPath(".//*")).ToList();
                     for (int i = 0; i < allEl.Count(); i++)
                     {
                         var elem = allEl[i];
@@ -1081,7 +1081,7 @@ namespace DorbeFen
                     // colSpan 3 titled "A" yields the titles "A1", "A2", "A3" so the count matches
                     // the data cells.
                     el = trList[iLoop - 1];
-                    var colEl = ((IEnumerable<IWebElement>)el.FindElements(By.XPath("th"))).ToList();
+                    var colEl = el.FindElements(By.XPath("th")).ToList();
                     for (int l = 0; l < colEl.Count(); l++)
                     {
                         var elem = colEl[l];
@@ -1106,7 +1106,7 @@ namespace DorbeFen
 
                 // タイトルを決定したら、次はタイトル行の次の行以降をスキャンして、各要素のタイプを判別
                 el = trList[iLoop];
-                allEl = ((IEnumerable<IWebElement>)el.FindElements(By.XPath(".//*"))).ToList();
+                allEl = el.FindElements(By.XPath(".//*")).ToList();
                 var CellCount = 0;
                 for (int l = 0; l < allEl.Count(); l++)
                 {
