@@ -423,7 +423,7 @@ namespace DorbeFen
                 // Matches by visible text, not the option's value attribute. If more than one
                 // option matches, the last one wins. With no match the selection stays, and change
                 // still fires.
-                int result = System.Convert.ToInt32(((IJavaScriptExecutor)driver).ExecuteScript(@"const newEvent = function(type, eventInitDict) {
+                ((IJavaScriptExecutor)driver).ExecuteScript(@"const newEvent = function(type, eventInitDict) {
               const event = document.createEvent('Event');
             
               eventInitDict = eventInitDict || {};
@@ -436,7 +436,7 @@ for(let i = 0; i < selectLength; i++){
     arguments[0].selectedIndex = i; 
   }
 }
-arguments[0].dispatchEvent(newEvent('change', { bubbles: true, cancelable: false }));", editElement, value));
+arguments[0].dispatchEvent(newEvent('change', { bubbles: true, cancelable: false }));", editElement, value);
                 return true;
             }
             catch (Exception)
@@ -451,13 +451,13 @@ arguments[0].dispatchEvent(newEvent('change', { bubbles: true, cancelable: false
             {
                 var editElement = driver.FindElement(By.XPath(xPath));
                 // An index out of range makes selectedIndex -1 in the browser; change still fires.
-                int result = System.Convert.ToInt32(((IJavaScriptExecutor)driver).ExecuteScript(@"const newEvent = function(type, eventInitDict) {
+                ((IJavaScriptExecutor)driver).ExecuteScript(@"const newEvent = function(type, eventInitDict) {
               const event = document.createEvent('Event');
             
               eventInitDict = eventInitDict || {};
               event.initEvent(type, eventInitDict.bubbles, eventInitDict.cancelable);
               return event;
-            };arguments[0].selectedIndex = arguments[1];arguments[0].dispatchEvent(newEvent('change', { bubbles: true, cancelable: false })); ", editElement, index));
+            };arguments[0].selectedIndex = arguments[1];arguments[0].dispatchEvent(newEvent('change', { bubbles: true, cancelable: false })); ", editElement, index);
                 return true;
             }
             catch (Exception)

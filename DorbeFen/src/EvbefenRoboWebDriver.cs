@@ -1222,8 +1222,7 @@ namespace DorbeFen
                 if (element != null)
                 {
                     r.Value = element.ToString();
-                    Encoding enc4 = Encoding.GetEncoding("UTF-8");
-                    int size = enc4.GetByteCount(r.Value);
+                    int size = Encoding.UTF8.GetByteCount(r.Value);
                     // The size is measured in UTF-8 bytes, not characters: 6000 Japanese
                     // characters at 3 bytes each is 18000 bytes and is refused.
                     if (size > RETURN_MAX_SIZE)
@@ -1258,10 +1257,6 @@ namespace DorbeFen
             IWebElement webElement = null;
 
             // 要素が存在するか判定するため、ウェイトを初期化
-            var timeSpan = new System.TimeSpan(0, 0, 0);
-            // This wait is never used; the zero implicit wait below is what makes a missing
-            // element fail at once instead of after a timeout.
-            var webDriverWait = new OpenQA.Selenium.Support.UI.WebDriverWait(driver, timeSpan);
             int waitSec = 0;
 
             // 暗黙的ウェイト 0s
@@ -1310,8 +1305,7 @@ namespace DorbeFen
             {
                 // elementFromPoint works in viewport coordinates of the current browsing context,
                 // so callers must have switched into the frame that should be searched first.
-                IWebElement webElement = (IWebElement)((IJavaScriptExecutor)this.driver).ExecuteScript("return document.elementFromPoint(arguments[0], arguments[1])", new Object[] { x, y });
-                return webElement;
+                return (IWebElement)((IJavaScriptExecutor)this.driver).ExecuteScript("return document.elementFromPoint(arguments[0], arguments[1])", new Object[] { x, y });
             }
             catch (Exception)
             {
@@ -1481,7 +1475,7 @@ namespace DorbeFen
             var wait = new OpenQA.Selenium.Support.UI.WebDriverWait(driver, TimeSpan.FromSeconds(10));
             // Waits until an html element can be found, up to 10 seconds, and throws a timeout
             // when there is none; url is not checked.
-            var element = wait.Until(d => d.FindElement(By.XPath("html")));
+            wait.Until(d => d.FindElement(By.XPath("html")));
         }
 
         #endregion
