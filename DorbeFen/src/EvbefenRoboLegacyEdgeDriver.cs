@@ -71,9 +71,9 @@ namespace DorbeFen
                 int scroll_left = System.Convert.ToInt32(this.GetScrollLeft());
 
                 int left_x = editElement.Location.X + scroll_left;
-                int top_x = editElement.Location.Y + scroll_top;
+                int top_y = editElement.Location.Y + scroll_top;
                 int w = left_x + editElement.Size.Width - scroll_left - clientWidth;
-                int h = top_x + editElement.Size.Height - scroll_top - clientHeight;
+                int h = top_y + editElement.Size.Height - scroll_top - clientHeight;
                 if (((-clientWidth <= w) && (w - editElement.Size.Width >= -clientWidth) && (w < 0)) && ((-clientHeight <= h) && (h - editElement.Size.Height >= -clientHeight) && (h < 0)))
                 {
                     return true;

@@ -116,8 +116,8 @@ namespace DorbeFen
         {
             // Paths are separated by tab characters; an empty string adds one empty path and still
             // marks the profile as set. A null string throws.
-            string[] d = s.Split('\t');
-            userDataPath.AddRange(d);
+            string[] paths = s.Split('\t');
+            userDataPath.AddRange(paths);
             profileSpecificationJudge = true;
         }
 
@@ -998,7 +998,7 @@ namespace DorbeFen
                 // 100 th or td cells throws an index error and the method returns false.
                 CellStatus CellStatusData = new CellStatus() { CellType = new int[CELLTREPLAY_LIMIT], Title = new string[CELLTREPLAY_LIMIT] };
                 int iLoop;
-                int iLoop2 = 0;
+                int TitleCount = 0;
                 // Every slot starts as type -1 and an empty title, so slots beyond the last cell
                 // are marked unused.
                 for (iLoop = 0; iLoop < CELLTREPLAY_LIMIT; iLoop++)
@@ -1008,7 +1008,7 @@ namespace DorbeFen
                 }
                 var cellList = new List<string>();
                 var trList = new List<IWebElement>();
-                bool errFlg = false;
+                bool tdFoundFlg = false;
                 var allEl = new List<IWebElement>();
 
                 IWebElement tableEl = driver.FindElement(By.XPath(xPath));
@@ -1033,7 +1033,7 @@ namespace DorbeFen
 
                 // 一番最上段のセルを抽出し、タイトル行を決めます
                 IWebElement el = trList[0];
-                // Finds the first tr that has a td anywhere below it; errFlg ends up true when
+                // Finds the first tr that has a td anywhere below it; tdFoundFlg ends up true when
                 // such a row is found.
                 for (iLoop = 0; iLoop < trList.Count(); iLoop++)
                 {
@@ -1044,18 +1044,18 @@ namespace DorbeFen
                         var elem = allEl[j];
                         if (elem.TagName.Equals("td"))
                         {
-                            errFlg = true;
+                            tdFoundFlg = true;
                             break;
                         }
                     }
-                    if (errFlg == true)
+                    if (tdFoundFlg == true)
                     {
                         break;
                     }
                 }
                 // A table with no td at all is reported as failure without writing either output
                 // structure.
-                if (errFlg == false)
+                if (tdFoundFlg == false)
                 {
                     BrowserTableRectData.TopRow = 0;
                     return false;
@@ -1091,13 +1091,13 @@ namespace DorbeFen
                             for (int spanIndex = 0; spanIndex < span; spanIndex++)
                             {
                                 cellList.Add(elem.Text + (spanIndex + 1));
-                                iLoop2++;
+                                TitleCount++;
                             }
                         }
                         else
                         {
                             cellList.Add(elem.Text);
-                            iLoop2++;
+                            TitleCount++;
                         }
                     }
                 }
@@ -1164,9 +1164,9 @@ namespace DorbeFen
                 }
 
                 // タイトルが1行の時、出来上がったタイトルと、[td]の数を比較して、合っていたらタイトルをCellStatus構造に設定
-                if (CellCount == iLoop2)
+                if (CellCount == TitleCount)
                 {
-                    for (iLoop = 0; iLoop < iLoop2; iLoop++)
+                    for (iLoop = 0; iLoop < TitleCount; iLoop++)
                     {
                         CellStatusData.Title[iLoop] = cellList[iLoop];
                     }
